@@ -1,0 +1,15 @@
+namespace KingsCupGame
+{
+#if WINDOWS || XBOX
+    internal static class Program
+    {
+        static void Main(string[] args)
+        {
+            using (KingsCupGame game = new KingsCupGame())
+            {
+                game.Run();
+            }
+        }
+    }
+#endif
+}
