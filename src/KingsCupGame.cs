@@ -111,6 +111,8 @@ namespace KingsCupGame
             graphics.PreferredBackBufferHeight = 720;
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferMultiSampling = true;
+            // MonoGame asks for 32 samples unless told otherwise, more than drivers offer; 4 is widely offered.
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
         }
 
         // Let the game setup itself
