@@ -7,6 +7,7 @@ namespace KingsCupGame
         {
             using (KingsCupGame game = new KingsCupGame())
             {
+                game.Components.Add(new VirtualGamePad(game));
                 game.Run();
             }
         }
