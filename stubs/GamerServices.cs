@@ -1,10 +1,6 @@
 // Stand-in for Xbox LIVE's GamerServices (sign-in and marketplace), which MonoGame does not ship.
 // It answers as an unpaid machine with nobody signed in: no guide is ever shown, nothing can be
 // bought, and the game stays in trial mode. Only a test's own call may set IsTrialMode.
-using System.Runtime.CompilerServices;
-
-[assembly: InternalsVisibleTo("KingsCupGame.Tests")]
-
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public class GamerServicesComponent : GameComponent
