@@ -32,6 +32,11 @@ namespace KingsCupGame
             var open = (delegate* unmanaged[Cdecl]<int, IntPtr>)NativeLibrary.GetExport(sdl, "SDL_JoystickOpen");
             setButton = (delegate* unmanaged[Cdecl]<IntPtr, int, byte, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualButton");
             setAxis = (delegate* unmanaged[Cdecl]<IntPtr, int, short, int>)NativeLibrary.GetExport(sdl, "SDL_JoystickSetVirtualAxis");
+            var setHint = (delegate* unmanaged[Cdecl]<byte*, byte*, int>)NativeLibrary.GetExport(sdl, "SDL_SetHint");
+
+            // SDL drops pad input while no window of the game has the focus, as under a bare Xvfb
+            fixed (byte* name = "SDL_JOYSTICK_ALLOW_BACKGROUND_EVENTS\0"u8, on = "1\0"u8)
+                setHint(name, on);
 
             // SDL_JOYSTICK_TYPE_GAMECONTROLLER with 6 axes and 15 buttons maps itself as a game controller
             joystick = open(attach(1, 6, 15, 0));

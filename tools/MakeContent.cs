@@ -127,7 +127,7 @@ using (var w = new BinaryWriter(File.Create(Content + "/Audio/KingsCupSound.xgs"
 }
 
 const int Rate = 22050;
-var silence = new byte[Rate]; // half a second of 16-bit mono
+var silence = new byte[Rate * 2]; // a second of 16-bit mono
 using (var w = new BinaryWriter(File.Create(Content + "/Audio/Wave Bank.xwb")))
 {
     int bankAt = 52, entriesAt = bankAt + 96, wavesAt = entriesAt + 24;

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -29,6 +31,9 @@ namespace KingsCupGame.Tests
 
         public KingsCupGame Game;
         public bool Ended;
+        // The name of every cue the game has started, in order
+        public readonly List<string> Played = new List<string>();
+        readonly HashSet<Cue> seen = new HashSet<Cue>();
         readonly SemaphoreSlim gameTurn = new SemaphoreSlim(0), testTurn = new SemaphoreSlim(0);
         readonly ManualResetEventSlim done = new ManualResetEventSlim();
         Exception failure;
@@ -74,14 +79,19 @@ namespace KingsCupGame.Tests
 
             public override void Update(GameTime gameTime)
             {
+                // Ends this tick's catch-up updates, so that each Update has its own input and Draw
+                Game.ResetElapsedTime();
+                // A cue started in this Update is still active here, however short it is
+                var engine = driver.Get<AudioEngine>("engine");
+                foreach (Cue cue in (List<Cue>)typeof(AudioEngine).GetField("ActiveCues", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(engine))
+                    if (driver.seen.Add(cue))
+                        driver.Played.Add(cue.Name);
                 if (--driver.framesLeft > 0)
                     return;
                 driver.onGameThread?.Invoke();
                 driver.onGameThread = null;
                 driver.testTurn.Release();
                 driver.gameTurn.Wait();
-                // Ends this tick's catch-up updates, so that every Update is followed by a Draw
-                Game.ResetElapsedTime();
             }
         }
 
@@ -113,12 +123,17 @@ namespace KingsCupGame.Tests
             Frames((int)Math.Ceiling(seconds * 60));
         }
 
+        public void Hold(Buttons buttons, Vector2 leftStick = default, Vector2 rightStick = default)
+        {
+            Pad.Hold(buttons, leftStick, rightStick);
+        }
+
         // Holds the buttons for a few frames, then lets go for a few, as a person's press does
         public void Press(Buttons buttons, Vector2 leftStick = default)
         {
-            Pad.Hold(buttons, leftStick);
+            Hold(buttons, leftStick);
             Frames(4);
-            Pad.Hold(0);
+            Hold(0);
             Frames(4);
         }
 
@@ -144,6 +159,9 @@ namespace KingsCupGame.Tests
 
         public void Dispose()
         {
+            // Lets go of the pad before the next game reads it
+            Pad.Hold(0);
+            Pad.Update(null);
             if (!Ended)
             {
                 Game.Exit();
