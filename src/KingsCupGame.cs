@@ -1275,7 +1275,7 @@ namespace KingsCupGame
                                     if (GamePad.GetState(_player).IsButtonDown(Buttons.A))
                                     {
                                         // this is the way the guys at XNA told me to block content people.
-                                        if (Guide.IsTrialMode && Cards.Count < 47)
+                                        if (Guide.IsTrialMode && Cards.Count <= 47)
                                         {
                                             ShowMarketPlace();
                                         }
@@ -1290,9 +1290,10 @@ namespace KingsCupGame
                                         soundBank.PlayCue("cardFlip");
                                         // remove card, and pick a new one
                                         Cards.RemoveAt(selected);
-                                        if (AvailableCards.Count > 1)
+                                        if (Cards.Count > 0)
                                         {
-                                            // Keeps the selection inside the shrunken ring.
+                                            // Keeps the selection inside the shrunken ring, also
+                                            // when only Kings are left; an empty ring is skipped.
                                             // Example: if the last of 30 slots (index 29) is
                                             // removed, 29 % 29 wraps the selection to 0.
                                             selected = selected % Cards.Count;
@@ -1813,7 +1814,7 @@ namespace KingsCupGame
                 string message;
                 // Uses the same 47 threshold as the trial gate, so the message says a purchase is
                 // required only once the free draws are used up.
-                if (Cards.Count < 47)
+                if (Cards.Count <= 47)
                 {
                     message = "You must purchase the full version of King's Cup before continuing.\n\nTo be able to purchase the game you must be signed into an account that allows you to purchase content.";
                 }
