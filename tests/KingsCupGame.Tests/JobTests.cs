@@ -1,0 +1,460 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace KingsCupGame.Tests
+{
+    // One test for each job of the game (job 1 is in ContentTests), played through the
+    // game-pad stand-in, then the rules these jobs rest on
+    public class JobTests
+    {
+        static readonly Vector2 Up = new Vector2(0, 1), Down = new Vector2(0, -1), Left = new Vector2(-1, 0), Right = new Vector2(1, 0);
+
+        // Start, then Start Game: the card ring
+        static GameDriver Playing(bool fullVersion = false)
+        {
+            var driver = new GameDriver(fullVersion);
+            driver.Press(Buttons.Start);
+            driver.Press(Buttons.A);
+            if (driver.Get<bool>("DrawStartMenu"))
+            {
+                driver.Dispose();
+                Assert.Fail("Start Game did not close the start menu");
+            }
+            return driver;
+        }
+
+        // The cues started since the game had played this many
+        static void AssertPlayed(GameDriver driver, int since, params string[] names)
+        {
+            foreach (string name in names)
+                Assert.Contains(name, driver.Played.Skip(since));
+        }
+
+        static List<PlayingCard> Ranks(GameDriver driver)
+        {
+            return driver.Get<List<PlayingCard>>("AvailableCards");
+        }
+
+        static PlayingCard Drawn(GameDriver driver)
+        {
+            return Ranks(driver)[driver.Get<int>("currentDialogCard")];
+        }
+
+        // Leaves the King alone in play, with this many suits, as when every other rank is spent
+        static void OnlyKingsLeft(GameDriver driver, int kings)
+        {
+            Ranks(driver).RemoveAll(rank => rank.CardNumber != "King");
+            Ranks(driver)[0].suits.RemoveRange(0, 4 - kings);
+            driver.Get<List<Card3dImage>>("Cards").RemoveRange(kings, 52 - kings);
+        }
+
+        [Fact]
+        public void Job2StartOpensTheStartMenuForThatPad()
+        {
+            using (var driver = new GameDriver())
+            {
+                int before = driver.Played.Count;
+                driver.Press(Buttons.Start);
+                Assert.True(driver.Get<bool>("DrawStartMenu"));
+                Assert.Equal(PlayerIndex.One, driver.Get<PlayerIndex>("_player"));
+                AssertPlayed(driver, before, "click", "shuffle");
+            }
+        }
+
+        [Fact]
+        public void Job3StartMenuMovesSkipsWrapsAndActs()
+        {
+            using (var driver = new GameDriver())
+            {
+                driver.Press(Buttons.Start);
+                // Trial, no game in progress: Start Game, Purchase, Quit
+                var rows = new List<int>();
+                for (int i = 0; i < 3; i++)
+                {
+                    driver.Stick(Down);
+                    rows.Add(driver.Get<int>("StartMenuSelected"));
+                }
+                driver.Stick(Up);
+                rows.Add(driver.Get<int>("StartMenuSelected"));
+                Assert.Equal(new[] { 2, 4, 1, 4 }, rows);
+
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("gameStarted"));
+                driver.Press(Buttons.Start);
+                driver.Press(Buttons.B);
+                Assert.False(driver.Get<bool>("gameStarted"));
+                driver.Press(Buttons.Start);
+                driver.Press(Buttons.Back);
+                Assert.False(driver.Get<bool>("gameStarted"));
+                Assert.False(driver.Get<bool>("drawBuyMe"));
+
+                driver.Press(Buttons.Start);
+                driver.Stick(Down);
+                Assert.Equal(1, driver.Get<int>("StartMenuSelected"));
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawStartMenu"));
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+
+                // Back from a game: the menu says Resume, and the music fades back in
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.A);
+                driver.Seconds(1);
+                Assert.True(driver.Get<Cue>("ThemeSong").IsPaused);
+                driver.Press(Buttons.Start);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("DrawStartMenu"));
+                driver.Seconds(0.5);
+                Assert.False(driver.Get<Cue>("ThemeSong").IsPaused);
+                Assert.True(driver.Get<float>("themeSongVolume") >= 1f);
+                driver.Press(Buttons.A);
+                Assert.Equal(51, driver.Get<List<Card3dImage>>("Cards").Count);
+            }
+        }
+
+        [Fact]
+        public void StartMenuRowsFollowTrialAndGameInProgress()
+        {
+            // Trial with a game in progress: all four rows, and New Game leads to the purchase flow
+            using (var driver = Playing())
+            {
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.Start);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                var rows = new List<int>();
+                for (int i = 0; i < 4; i++)
+                {
+                    driver.Stick(Down);
+                    rows.Add(driver.Get<int>("StartMenuSelected"));
+                }
+                Assert.Equal(new[] { 2, 3, 4, 1 }, rows);
+                driver.Stick(Up);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("drawBuyWarning"));
+                Assert.Equal(51, driver.Get<List<Card3dImage>>("Cards").Count);
+            }
+            // Full version with a game in progress: Purchase hidden, New Game deals a fresh deck
+            using (var driver = Playing(fullVersion: true))
+            {
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.Start);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                var rows = new List<int>();
+                for (int i = 0; i < 3; i++)
+                {
+                    driver.Stick(Down);
+                    rows.Add(driver.Get<int>("StartMenuSelected"));
+                }
+                driver.Stick(Up);
+                rows.Add(driver.Get<int>("StartMenuSelected"));
+                Assert.Equal(new[] { 3, 4, 1, 4 }, rows);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawStartMenu"));
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.Equal(13, Ranks(driver).Count);
+            }
+        }
+
+        [Fact]
+        public void Job4CardRingBlinksMovesAndOrbits()
+        {
+            using (var driver = Playing())
+            {
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+                int blinks = 0;
+                for (int i = 0; i < 64; i++)
+                {
+                    bool red = driver.Get<bool>("drawRed");
+                    driver.Frames(1);
+                    if (driver.Get<bool>("drawRed") != red)
+                        blinks++;
+                }
+                Assert.InRange(blinks, 3, 4);
+                Assert.True(driver.Get<Cue>("ThemeSong").IsPaused);
+                Assert.Equal(0f, driver.Get<float>("themeSongVolume"));
+
+                var selection = new List<int>();
+                foreach (Vector2 stick in new[] { Right, Left, Left, Right })
+                {
+                    driver.Stick(stick);
+                    selection.Add(driver.Get<int>("selected"));
+                }
+                Assert.Equal(new[] { 1, 0, 51, 0 }, selection);
+
+                // Held right for two seconds: a step at once, then repeats that come faster
+                driver.Hold(0, Right);
+                driver.Seconds(2);
+                driver.Hold(0);
+                driver.Frames(4);
+                Assert.InRange(driver.Get<int>("selected"), 5, 8);
+
+                Vector3 camera = driver.Get<Vector3>("cameraPosition");
+                driver.Hold(0, default, Right);
+                driver.Frames(30);
+                driver.Hold(0);
+                driver.Frames(4);
+                Vector3 moved = driver.Get<Vector3>("cameraPosition");
+                Assert.NotEqual(camera, moved);
+                Assert.Equal(0.5f, new Vector2(moved.X, moved.Z).Length(), 3);
+                Assert.Equal(0.18f, moved.Y);
+            }
+        }
+
+        [Fact]
+        public void Job5DrawingACardShowsARuleOfItsRank()
+        {
+            using (var driver = Playing())
+            {
+                int before = driver.Played.Count;
+                driver.Press(Buttons.A);
+                Assert.Equal(51, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.True(driver.Get<bool>("MenuUp"));
+                PlayingCard drawn = Drawn(driver);
+                Assert.Equal(3, drawn.suits.Count);
+                Assert.DoesNotContain(drawn.CurrentCard, drawn.suits);
+                Assert.False(string.IsNullOrEmpty(drawn.CurrentTitle));
+                Assert.False(string.IsNullOrEmpty(drawn.CurrentInstruction));
+                AssertPlayed(driver, before, "cardFlip");
+                driver.Frames(10);
+                Assert.True(driver.Get<bool>("MenuUp"));
+            }
+        }
+
+        [Fact]
+        public void Job6DismissingClosesTheDialogAndASpentRankLeavesPlay()
+        {
+            using (var driver = Playing())
+            {
+                // Every rank but the King down to its last suit, and the King out of play
+                Ranks(driver).RemoveAll(rank => rank.CardNumber == "King");
+                foreach (PlayingCard rank in Ranks(driver))
+                    rank.suits.RemoveRange(1, 3);
+                driver.Press(Buttons.A);
+                PlayingCard drawn = Drawn(driver);
+                Assert.Contains(drawn, Ranks(driver));
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("MenuUp"));
+                Assert.DoesNotContain(drawn, Ranks(driver));
+                Assert.Equal(11, Ranks(driver).Count);
+            }
+        }
+
+        [Fact]
+        public void Job7PauseMenuMovesClosesAndFadesTheMusicFaster()
+        {
+            using (var driver = Playing())
+            {
+                driver.Press(Buttons.A);
+                driver.Set("themeSongVolume", 1f);
+                driver.Frames(12);
+                float playFade = 1f - driver.Get<float>("themeSongVolume");
+                driver.Press(Buttons.Start);
+                Assert.True(driver.Get<bool>("DrawInGameMenu"));
+                driver.Set("themeSongVolume", 1f);
+                driver.Frames(12);
+                float pauseFade = 1f - driver.Get<float>("themeSongVolume");
+                Assert.True(pauseFade > playFade * 1.4f, pauseFade + " against " + playFade);
+
+                var rows = new List<int>();
+                for (int i = 0; i < 5; i++)
+                {
+                    driver.Stick(Down);
+                    rows.Add(driver.Get<int>("inGameMenuSelected"));
+                }
+                Assert.Equal(new[] { 2, 3, 4, 5, 1 }, rows);
+                driver.Press(Buttons.B);
+                Assert.False(driver.Get<bool>("DrawInGameMenu"));
+                driver.Press(Buttons.Start);
+                driver.Press(Buttons.Back);
+                Assert.False(driver.Get<bool>("DrawInGameMenu"));
+
+                // Trial: New Game leads to the purchase flow and keeps the ring as it is
+                driver.Press(Buttons.Start);
+                driver.Stick(Down);
+                driver.Stick(Down);
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("drawBuyWarning"));
+                Assert.Equal(51, driver.Get<List<Card3dImage>>("Cards").Count);
+                driver.Press(Buttons.B);
+                driver.Stick(Up);
+                driver.Stick(Up);
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawInGameMenu"));
+                Assert.True(driver.Get<bool>("MenuUp"));
+            }
+        }
+
+        [Fact]
+        public void FullVersionPauseMenuSkipsPurchaseAndDealsAFreshDeck()
+        {
+            using (var driver = Playing(fullVersion: true))
+            {
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.Start);
+                driver.Stick(Down);
+                Assert.Equal(3, driver.Get<int>("inGameMenuSelected"));
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawInGameMenu"));
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.Equal(13, Ranks(driver).Count);
+                Assert.False(driver.Get<bool>("MenuUp"));
+            }
+        }
+
+        [Fact]
+        public void Job8HowToPlayReturnsToThePauseMenu()
+        {
+            using (var driver = Playing())
+            {
+                driver.Press(Buttons.Start);
+                driver.Stick(Up);
+                driver.Stick(Up);
+                Assert.Equal(4, driver.Get<int>("inGameMenuSelected"));
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("drawHelpMenu"));
+                driver.Frames(10);
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("drawHelpMenu"));
+                Assert.True(driver.Get<bool>("DrawInGameMenu"));
+            }
+        }
+
+        [Fact]
+        public void Job9AWholeGameEndsWithTheFourthKingAndNewGameDealsAgain()
+        {
+            using (var driver = Playing(fullVersion: true))
+            {
+                int kings = 0;
+                while (!driver.Get<bool>("DrawGameOverMenu"))
+                {
+                    int before = driver.Played.Count;
+                    driver.Press(Buttons.A);
+                    PlayingCard drawn = Drawn(driver);
+                    if (drawn.CardNumber == "King")
+                        AssertPlayed(driver, before, ++kings < 4 ? "pour" : "drinking");
+                    driver.Press(Buttons.A);
+                    Assert.DoesNotContain(Ranks(driver), rank => rank.suits.Count == 0 && rank.CardNumber != "King");
+                }
+                Assert.Equal(4, kings);
+                Assert.True(driver.Get<bool>("GameOver"));
+                Assert.Equal(Ranks(driver).Sum(rank => rank.suits.Count), driver.Get<List<Card3dImage>>("Cards").Count);
+
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawGameOverMenu"));
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.Equal(13, Ranks(driver).Count);
+            }
+        }
+
+        [Fact]
+        public void TheFourthKingEndsTheGameAndTheStartMenuThenDealsAFreshDeck()
+        {
+            using (var driver = Playing(fullVersion: true))
+            {
+                OnlyKingsLeft(driver, 1);
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawGameOverMenu"));
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("DrawGameOverMenu"));
+
+                driver.Stick(Down);
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("DrawStartMenu"));
+                // Start Game and Quit only
+                driver.Stick(Down);
+                Assert.Equal(4, driver.Get<int>("StartMenuSelected"));
+                driver.Stick(Down);
+                driver.Press(Buttons.A);
+                Assert.False(driver.Get<bool>("DrawStartMenu"));
+                Assert.False(driver.Get<bool>("GameOver"));
+                Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.Equal(13, Ranks(driver).Count);
+            }
+        }
+
+        [Fact]
+        public void Job10TrialStopsDrawingAfterFiveCards()
+        {
+            using (var driver = Playing())
+            {
+                for (int i = 0; i < 5; i++)
+                {
+                    driver.Press(Buttons.A);
+                    Assert.True(driver.Get<bool>("MenuUp"));
+                    driver.Press(Buttons.A);
+                }
+                Assert.Equal(47, driver.Get<List<Card3dImage>>("Cards").Count);
+                driver.Press(Buttons.A);
+                Assert.Equal(47, driver.Get<List<Card3dImage>>("Cards").Count);
+                Assert.False(driver.Get<bool>("MenuUp"));
+                Assert.True(driver.Get<bool>("drawBuyWarning"));
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("drawBuyWarning"));
+                driver.Press(Buttons.B);
+                Assert.False(driver.Get<bool>("drawBuyWarning"));
+                Assert.Equal(47, driver.Get<List<Card3dImage>>("Cards").Count);
+            }
+        }
+
+        [Fact]
+        public void Job11BuyScreenBuysClosesAndQuits()
+        {
+            using (var driver = new GameDriver())
+            {
+                driver.Press(Buttons.Back);
+                Assert.True(driver.Get<bool>("drawBuyMe"));
+                driver.Press(Buttons.A);
+                Assert.True(driver.Get<bool>("drawBuyWarning"));
+                driver.Press(Buttons.B);
+                Assert.False(driver.Get<bool>("drawBuyWarning"));
+                Assert.True(driver.Get<bool>("drawBuyMe"));
+                driver.Press(Buttons.Back);
+                Assert.False(driver.Get<bool>("drawBuyMe"));
+                Assert.False(driver.Ended);
+                driver.Press(Buttons.Back);
+                driver.Hold(Buttons.Start);
+                driver.Frames(10);
+                Assert.True(driver.Ended);
+            }
+        }
+
+        [Fact]
+        public void Job12FullVersionQuitsOnBack()
+        {
+            using (var driver = new GameDriver(fullVersion: true))
+            {
+                driver.Hold(Buttons.Back);
+                driver.Frames(10);
+                Assert.True(driver.Ended);
+            }
+        }
+
+        [Fact]
+        public void DrawingFromTheLastSlotWithOnlyKingsLeftKeepsTheHighlightInTheRing()
+        {
+            using (var driver = Playing(fullVersion: true))
+            {
+                OnlyKingsLeft(driver, 3);
+                driver.Stick(Left);
+                Assert.Equal(2, driver.Get<int>("selected"));
+                driver.Press(Buttons.A);
+                Assert.InRange(driver.Get<int>("selected"), 0, driver.Get<List<Card3dImage>>("Cards").Count - 1);
+                driver.Press(Buttons.A);
+                driver.Press(Buttons.A);
+                Assert.Single(driver.Get<List<Card3dImage>>("Cards"));
+            }
+        }
+    }
+}
