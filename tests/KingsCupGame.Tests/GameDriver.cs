@@ -18,7 +18,8 @@ namespace KingsCupGame.Tests
     // looks at its state or sets what the game-pad stand-in holds. MonoGame takes the first
     // thread that uses it for its UI thread, so every game of the run plays on that one. A game
     // that has ended is not disposed: SDL_Quit there makes the next window crash in Mesa's GLX,
-    // so the games stay open, and the one game-pad stand-in goes from game to game.
+    // so the games stay open, and referenced, for the finalizer of a collected game's platform
+    // calls SDL_Quit too; the one game-pad stand-in goes from game to game.
     sealed class GameDriver : IDisposable
     {
         static readonly BlockingCollection<Action> games = new BlockingCollection<Action>();
@@ -28,6 +29,7 @@ namespace KingsCupGame.Tests
                 game();
         }) { IsBackground = true };
         public static VirtualGamePad Pad;
+        static readonly List<KingsCupGame> played = new List<KingsCupGame>();
 
         public KingsCupGame Game;
         public bool Ended;
@@ -50,6 +52,7 @@ namespace KingsCupGame.Tests
                 try
                 {
                     Game = new KingsCupGame();
+                    played.Add(Game);
                     Game.Components.Add(Pad ??= new VirtualGamePad(Game));
                     Game.Components.Add(new Stepper(this));
                     Game.Run();
