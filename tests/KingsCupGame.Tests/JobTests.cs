@@ -28,6 +28,29 @@ namespace KingsCupGame.Tests
             return driver;
         }
 
+        // The row, or card, that is highlighted after each push of the left stick
+        static int[] Moves(GameDriver driver, string field, params Vector2[] sticks)
+        {
+            var rows = new List<int>();
+            foreach (Vector2 stick in sticks)
+            {
+                driver.Stick(stick);
+                rows.Add(driver.Get<int>(field));
+            }
+            return rows.ToArray();
+        }
+
+        // A card drawn and its dialog dismissed, then the pause menu's Main Menu: the start menu
+        static void DrawOneAndGoToTheStartMenu(GameDriver driver)
+        {
+            driver.Press(Buttons.A);
+            driver.Press(Buttons.A);
+            driver.Press(Buttons.Start);
+            driver.Stick(Up);
+            driver.Press(Buttons.A);
+            Assert.True(driver.Get<bool>("DrawStartMenu"));
+        }
+
         // The cues started since the game had played this many
         static void AssertPlayed(GameDriver driver, int since, params string[] names)
         {
@@ -73,15 +96,7 @@ namespace KingsCupGame.Tests
             {
                 driver.Press(Buttons.Start);
                 // Trial, no game in progress: Start Game, Purchase, Quit
-                var rows = new List<int>();
-                for (int i = 0; i < 3; i++)
-                {
-                    driver.Stick(Down);
-                    rows.Add(driver.Get<int>("StartMenuSelected"));
-                }
-                driver.Stick(Up);
-                rows.Add(driver.Get<int>("StartMenuSelected"));
-                Assert.Equal(new[] { 2, 4, 1, 4 }, rows);
+                Assert.Equal(new[] { 2, 4, 1, 4 }, Moves(driver, "StartMenuSelected", Down, Down, Down, Up));
 
                 driver.Press(Buttons.A);
                 Assert.False(driver.Get<bool>("gameStarted"));
@@ -100,15 +115,10 @@ namespace KingsCupGame.Tests
                 Assert.False(driver.Get<bool>("DrawStartMenu"));
                 Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
 
-                // Back from a game: the menu says Resume, and the music fades back in
-                driver.Press(Buttons.A);
-                driver.Press(Buttons.A);
+                // Back from a game the music fades in again, and Resume goes on with the same ring
                 driver.Seconds(1);
                 Assert.True(driver.Get<Cue>("ThemeSong").IsPaused);
-                driver.Press(Buttons.Start);
-                driver.Stick(Up);
-                driver.Press(Buttons.A);
-                Assert.True(driver.Get<bool>("DrawStartMenu"));
+                DrawOneAndGoToTheStartMenu(driver);
                 driver.Seconds(0.5);
                 Assert.False(driver.Get<Cue>("ThemeSong").IsPaused);
                 Assert.True(driver.Get<float>("themeSongVolume") >= 1f);
@@ -123,18 +133,8 @@ namespace KingsCupGame.Tests
             // Trial with a game in progress: all four rows, and New Game leads to the purchase flow
             using (var driver = Playing())
             {
-                driver.Press(Buttons.A);
-                driver.Press(Buttons.A);
-                driver.Press(Buttons.Start);
-                driver.Stick(Up);
-                driver.Press(Buttons.A);
-                var rows = new List<int>();
-                for (int i = 0; i < 4; i++)
-                {
-                    driver.Stick(Down);
-                    rows.Add(driver.Get<int>("StartMenuSelected"));
-                }
-                Assert.Equal(new[] { 2, 3, 4, 1 }, rows);
+                DrawOneAndGoToTheStartMenu(driver);
+                Assert.Equal(new[] { 2, 3, 4, 1 }, Moves(driver, "StartMenuSelected", Down, Down, Down, Down));
                 driver.Stick(Up);
                 driver.Stick(Up);
                 driver.Press(Buttons.A);
@@ -144,20 +144,8 @@ namespace KingsCupGame.Tests
             // Full version with a game in progress: Purchase hidden, New Game deals a fresh deck
             using (var driver = Playing(fullVersion: true))
             {
-                driver.Press(Buttons.A);
-                driver.Press(Buttons.A);
-                driver.Press(Buttons.Start);
-                driver.Stick(Up);
-                driver.Press(Buttons.A);
-                var rows = new List<int>();
-                for (int i = 0; i < 3; i++)
-                {
-                    driver.Stick(Down);
-                    rows.Add(driver.Get<int>("StartMenuSelected"));
-                }
-                driver.Stick(Up);
-                rows.Add(driver.Get<int>("StartMenuSelected"));
-                Assert.Equal(new[] { 3, 4, 1, 4 }, rows);
+                DrawOneAndGoToTheStartMenu(driver);
+                Assert.Equal(new[] { 3, 4, 1, 4 }, Moves(driver, "StartMenuSelected", Down, Down, Down, Up));
                 driver.Stick(Up);
                 driver.Press(Buttons.A);
                 Assert.False(driver.Get<bool>("DrawStartMenu"));
@@ -184,13 +172,7 @@ namespace KingsCupGame.Tests
                 Assert.True(driver.Get<Cue>("ThemeSong").IsPaused);
                 Assert.Equal(0f, driver.Get<float>("themeSongVolume"));
 
-                var selection = new List<int>();
-                foreach (Vector2 stick in new[] { Right, Left, Left, Right })
-                {
-                    driver.Stick(stick);
-                    selection.Add(driver.Get<int>("selected"));
-                }
-                Assert.Equal(new[] { 1, 0, 51, 0 }, selection);
+                Assert.Equal(new[] { 1, 0, 51, 0 }, Moves(driver, "selected", Right, Left, Left, Right));
 
                 // Held right for two seconds: a step at once, then repeats that come faster
                 driver.Hold(0, Right);
@@ -266,13 +248,7 @@ namespace KingsCupGame.Tests
                 float pauseFade = 1f - driver.Get<float>("themeSongVolume");
                 Assert.True(pauseFade > playFade * 1.4f, pauseFade + " against " + playFade);
 
-                var rows = new List<int>();
-                for (int i = 0; i < 5; i++)
-                {
-                    driver.Stick(Down);
-                    rows.Add(driver.Get<int>("inGameMenuSelected"));
-                }
-                Assert.Equal(new[] { 2, 3, 4, 5, 1 }, rows);
+                Assert.Equal(new[] { 2, 3, 4, 5, 1 }, Moves(driver, "inGameMenuSelected", Down, Down, Down, Down, Down));
                 driver.Press(Buttons.B);
                 Assert.False(driver.Get<bool>("DrawInGameMenu"));
                 driver.Press(Buttons.Start);
