@@ -761,14 +761,17 @@ namespace KingsCupGame
                                 // Back or B here returns to the title screen. Setting backDown
                                 // makes the title screen ignore the Back press that is still held,
                                 // which would otherwise exit or open the buy screen on the next
-                                // frame.
-                                if ((GamePad.GetState(_player).Buttons.Back == ButtonState.Pressed || GamePad.GetState(_player).Buttons.B == ButtonState.Pressed))
+                                // frame. A Back still held from the game-over menu is ignored here
+                                // until it is released.
+                                if ((GamePad.GetState(_player).Buttons.Back == ButtonState.Pressed && !backDown) || GamePad.GetState(_player).Buttons.B == ButtonState.Pressed)
                                 {
                                     DrawStartMenu = false;
                                     gameStarted = false;
                                     soundBank.PlayCue("click");
                                     backDown = true;
                                 }
+                                else if (GamePad.GetState(_player).Buttons.Back == ButtonState.Released)
+                                    backDown = false;
                                 // Stick up (positive Y) moves the highlight up, which means toward
                                 // lower item numbers, so cardChange is -1 here.
                                 if (GamePad.GetState(_player).ThumbSticks.Left.Y > 0.1)
@@ -1035,11 +1038,14 @@ namespace KingsCupGame
 
 
                                 // On the game-over menu only Back leaves; B is not read here.
+                                // Setting backDown keeps the start menu from reading the same
+                                // press on the next frame.
                                 if (GamePad.GetState(_player).Buttons.Back == ButtonState.Pressed)
                                 {
                                     DrawGameOverMenu = false;
                                     DrawStartMenu = true;
                                     soundBank.PlayCue("click");
+                                    backDown = true;
                                 }
 
                                 if (GamePad.GetState(_player).ThumbSticks.Left.Y > 0.1)
@@ -1110,12 +1116,14 @@ namespace KingsCupGame
                                 {
                                     ADown = false;
                                     soundBank.PlayCue("click");
-                                    // Item 1 is New Game and rebuilds all 52 cards. GameOver stays
-                                    // set until the start menu clears it.
+                                    // Item 1 is New Game: it rebuilds all 52 cards and clears
+                                    // GameOver. Otherwise GameOver stays set until the start menu
+                                    // clears it.
                                     if (gameOverMenuSelected == 1)
                                     {
                                         DrawGameOverMenu = false;
                                         PopulateDeck();
+                                        GameOver = false;
                                     }
                                     else
                                     {
@@ -1357,8 +1365,8 @@ namespace KingsCupGame
                                             {
                                                 if (AvailableCards[currentDialogCard].CardNumber.Equals("King"))
                                                 {
-                                                    // GameOver stays set after this menu closes. The
-                                                    // start menu reads it to show "Start Game", to hide
+                                                    // GameOver stays set when this menu closes to the
+                                                    // start menu, which reads it to show "Start Game", to hide
                                                     // "New Game", and to rebuild the deck when play
                                                     // resumes.
                                                     DrawGameOverMenu = true;

@@ -331,6 +331,11 @@ namespace KingsCupGame.Tests
                 Assert.False(driver.Get<bool>("DrawGameOverMenu"));
                 Assert.Equal(52, driver.Get<List<Card3dImage>>("Cards").Count);
                 Assert.Equal(13, Ranks(driver).Count);
+
+                // The new game goes on after the start menu's Resume
+                DrawOneAndGoToTheStartMenu(driver);
+                driver.Press(Buttons.A);
+                Assert.Equal(51, driver.Get<List<Card3dImage>>("Cards").Count);
             }
         }
 
