@@ -8,7 +8,7 @@ namespace KingsCupGame.Tests
 {
     public class ContentTests
     {
-        // Job 1: the title screen, after Initialize and LoadContent have loaded their assets
+        // The title screen, after Initialize and LoadContent have loaded their assets
         [Fact]
         public void TitleScreenStartsWithEveryAssetAndCue()
         {

@@ -5,7 +5,8 @@ using Xunit;
 
 namespace KingsCupGame.Tests
 {
-    // The rules jobs 5 and 6 rest on, on the thirteen ranks as PopulateDeck builds them
+    // The rules that drawing and dismissing a card rest on, on the thirteen ranks as PopulateDeck
+    // builds them
     public class PlayingCardTests
     {
         static List<PlayingCard> Deck()

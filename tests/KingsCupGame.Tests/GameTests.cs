@@ -8,9 +8,9 @@ using Xunit;
 
 namespace KingsCupGame.Tests
 {
-    // One test for each job of the game (job 1 is in ContentTests), played through the
-    // game-pad stand-in, then the rules these jobs rest on
-    public class JobTests
+    // The game played through the game-pad stand-in, one test for each thing it does (the title
+    // screen is in ContentTests), then the rules these rest on
+    public class GameTests
     {
         static readonly Vector2 Up = new Vector2(0, 1), Down = new Vector2(0, -1), Left = new Vector2(-1, 0), Right = new Vector2(1, 0);
 
@@ -77,7 +77,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job2StartOpensTheStartMenuForThatPad()
+        public void StartOpensTheStartMenuForThatPad()
         {
             using (var driver = new GameDriver())
             {
@@ -90,7 +90,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job3StartMenuMovesSkipsWrapsAndActs()
+        public void StartMenuMovesSkipsWrapsAndActs()
         {
             using (var driver = new GameDriver())
             {
@@ -155,7 +155,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job4CardRingBlinksMovesAndOrbits()
+        public void CardRingBlinksMovesAndOrbits()
         {
             using (var driver = Playing())
             {
@@ -194,7 +194,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job5DrawingACardShowsARuleOfItsRank()
+        public void DrawingACardShowsARuleOfItsRank()
         {
             using (var driver = Playing())
             {
@@ -214,7 +214,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job6DismissingClosesTheDialogAndASpentRankLeavesPlay()
+        public void DismissingClosesTheDialogAndASpentRankLeavesPlay()
         {
             using (var driver = Playing())
             {
@@ -233,7 +233,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job7PauseMenuMovesClosesAndFadesTheMusicFaster()
+        public void PauseMenuMovesClosesAndFadesTheMusicFaster()
         {
             using (var driver = Playing())
             {
@@ -290,7 +290,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job8HowToPlayReturnsToThePauseMenu()
+        public void HowToPlayReturnsToThePauseMenu()
         {
             using (var driver = Playing())
             {
@@ -308,7 +308,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job9AWholeGameEndsWithTheFourthKingAndNewGameDealsAgain()
+        public void AWholeGameEndsWithTheFourthKingAndNewGameDealsAgain()
         {
             using (var driver = Playing(fullVersion: true))
             {
@@ -366,7 +366,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job10TrialStopsDrawingAfterFiveCards()
+        public void TrialStopsDrawingAfterFiveCards()
         {
             using (var driver = Playing())
             {
@@ -390,7 +390,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job11BuyScreenBuysClosesAndQuits()
+        public void BuyScreenBuysClosesAndQuits()
         {
             using (var driver = new GameDriver())
             {
@@ -412,7 +412,7 @@ namespace KingsCupGame.Tests
         }
 
         [Fact]
-        public void Job12FullVersionQuitsOnBack()
+        public void FullVersionQuitsOnBack()
         {
             using (var driver = new GameDriver(fullVersion: true))
             {
