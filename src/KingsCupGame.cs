@@ -576,22 +576,22 @@ namespace KingsCupGame
                   // closes this screen only on a new press, and backDown stays set until every
                   // Back button is released, so the same press is not read again by the title
                   // screen on the next frame.
-                  bool down1 = false;
+                  bool backPressed = false;
 
                   if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
-                      down1 = true;
+                      backPressed = true;
                   if (GamePad.GetState(PlayerIndex.Two).Buttons.Back == ButtonState.Pressed)
-                      down1 = true;
+                      backPressed = true;
                   if (GamePad.GetState(PlayerIndex.Three).Buttons.Back == ButtonState.Pressed)
-                      down1 = true;
+                      backPressed = true;
                   if (GamePad.GetState(PlayerIndex.Four).Buttons.Back == ButtonState.Pressed)
-                      down1 = true;
-                  if (down1 == true && !backDown)
+                      backPressed = true;
+                  if (backPressed == true && !backDown)
                   {
                       drawBuyMe = false;
                       backDown = true;
                   }
-                  else if (down1 == false && backDown)
+                  else if (backPressed == false && backDown)
                       backDown = false;
 
 
@@ -652,21 +652,21 @@ namespace KingsCupGame
                         }
 
 
-                        bool down = false;
+                        bool backPressed = false;
                        
                         if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
-                            down = true;
+                            backPressed = true;
                         if (GamePad.GetState(PlayerIndex.Two).Buttons.Back == ButtonState.Pressed)
-                            down = true;
+                            backPressed = true;
                         if (GamePad.GetState(PlayerIndex.Three).Buttons.Back == ButtonState.Pressed)
-                            down = true;
+                            backPressed = true;
                         if (GamePad.GetState(PlayerIndex.Four).Buttons.Back == ButtonState.Pressed)
-                            down = true;
+                            backPressed = true;
                         
                         // On the title screen Back in trial mode opens the buy screen instead of
                         // exiting. backDown is set so that press cannot pass through as an exit
                         // once the screen closes.
-                        if (down == true && !backDown)
+                        if (backPressed == true && !backDown)
                         {
                             if (Guide.IsTrialMode)
                             {
@@ -678,7 +678,7 @@ namespace KingsCupGame
                                 Exit();
                             }
                         }
-                        else if (down == false && backDown)
+                        else if (backPressed == false && backDown)
                             backDown = false;
 
 
