@@ -86,9 +86,8 @@ namespace KingsCupGame
                 DialogScreen KingsCupDialog = new DialogScreen("Game Over!", "Drink all the contents of the King's Cup.",
                     Content.Load<Texture2D>("Textures\\" + CardNumber + CurrentCard), Font, TitleFont);
 
-                Color black = new Color(0, 0, 0, 255);
-                KingsCupDialog.DescriptionColor = black;
-                KingsCupDialog.TitleColor = black;
+                KingsCupDialog.DescriptionColor = Color.Black;
+                KingsCupDialog.TitleColor = Color.Black;
 
                 KingsCupDialog.OnDraw(device, spriteBatch, gameTime);
             }
@@ -99,9 +98,8 @@ namespace KingsCupGame
                 DialogScreen cardDialog = new DialogScreen(CurrentTitle, CurrentInstruction,
                     Content.Load<Texture2D>("Textures\\" + CardNumber + CurrentCard), Font, TitleFont);
 
-                Color black = new Color(0, 0, 0, 255);
-                cardDialog.DescriptionColor = black;
-                cardDialog.TitleColor = black;
+                cardDialog.DescriptionColor = Color.Black;
+                cardDialog.TitleColor = Color.Black;
 
                 cardDialog.OnDraw(device, spriteBatch, gameTime);
             }
